@@ -1,0 +1,145 @@
+using UnityEngine;
+
+/// <summary>
+/// A lazily created plain singleton, not a MonoBehaviour; each callback unsubscribes itself once
+/// its result arrives.
+/// </summary>
+public class GPGSManager  {
+
+    private static GPGSManager _instance = null;
+
+    public static GPGSManager Instance
+    {
+        get
+        {
+            if(_instance == null)
+            {
+                _instance = new GPGSManager();
+            }
+
+            return _instance;
+        }
+    }
+
+    public void TrySilentSignIn()
+    {
+        GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
+        GooglePlayConnection.instance.Connect();
+    }
+
+    void ActionConnectionResultReceived(GooglePlayConnectionResult result)
+    {
+        GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
+        if (result.IsSuccess)
+        {
+            Debug.Log("You're signed in. Welcome");
+        }
+        else
+        {
+            Debug.Log("Sign in failed with code: " + result.code);
+        }
+    }
+
+    public void SignOut()
+    {
+        GooglePlayConnection.instance.Disconnect();
+    }
+
+    public void ShowLeaderboard()
+    {
+        // When not connected this only starts sign-in; the leaderboard is not shown, so the player
+        // has to tap again.
+        if(GooglePlayConnection.State != GPConnectionState.STATE_CONNECTED)
+        {
+            TrySilentSignIn();
+        }
+        else
+        {
+            // The chain runs submit the level number as a score, then load the leaderboards, then
+            // show the UI. Each step subscribes before its call.
+            GooglePlayManager.ActionScoreSubmited += OnScoreSubmitted;
+            GooglePlayManager.instance.SubmitScoreById("YOUR_LEADERBOARD_ID", GameManager.levelNumber);
+        }
+    }
+
+    public void OnScoreSubmitted(GP_LeaderboardResult result)
+    {
+        if(result.isSuccess)
+        {
+            GooglePlayManager.ActionScoreSubmited -= OnScoreSubmitted;
+            GooglePlayManager.ActionLeaderboardsLoaded += OnLeaderBoardsLoaded;
+            GooglePlayManager.instance.LoadLeaderBoards();
+            Debug.Log("Score submitted");
+        }
+        else
+        {
+            Debug.Log("Leaderboard Score submit failed");
+        }
+    }
+
+    void OnLeaderBoardsLoaded(GooglePlayResult result)
+    {
+        GooglePlayManager.ActionLeaderboardsLoaded -= OnLeaderBoardsLoaded;
+
+        if (result.isSuccess)
+        {
+            Debug.Log("leaderboard loaded ");
+            GooglePlayManager.instance.ShowLeaderBoardsUI();
+        }
+        else
+        {
+            AndroidMessage.Create("Leader-Boards Loaded error: ", result.message);
+        }
+    }
+
+    public void ShowAchievements()
+    {
+        if (GooglePlayConnection.State != GPConnectionState.STATE_CONNECTED)
+        {
+            TrySilentSignIn();
+        }
+        else
+        {
+            GooglePlayManager.ActionAchievementUpdated += OnAchievementsUpdated;
+            // Every opening adds the current level number to all five achievements, e.g. at level
+            // 5 each one gains 5 steps.
+            GooglePlayManager.Instance.IncrementAchievementById("YOUR_ACHIEVEMENT_ID_1", GameManager.levelNumber);
+            GooglePlayManager.Instance.IncrementAchievementById("YOUR_ACHIEVEMENT_ID_2", GameManager.levelNumber);
+            GooglePlayManager.Instance.IncrementAchievementById("YOUR_ACHIEVEMENT_ID_3", GameManager.levelNumber);
+            GooglePlayManager.Instance.IncrementAchievementById("YOUR_ACHIEVEMENT_ID_4", GameManager.levelNumber);
+            GooglePlayManager.Instance.IncrementAchievementById("YOUR_ACHIEVEMENT_ID_5", GameManager.levelNumber);
+        }
+    }
+
+    private void OnAchievementsUpdated(GP_AchievementResult result)
+    {
+        // Unsubscribing on the first result means only one of the five increments drives loading
+        // and showing the UI.
+        GooglePlayManager.ActionAchievementUpdated -= OnAchievementsUpdated;
+
+        if (result.isSuccess)
+        {
+            GooglePlayManager.ActionAchievementsLoaded += OnAchievementLoaded;
+            GooglePlayManager.Instance.LoadAchievements();
+            Debug.Log("Achievemetn updated");
+        }
+        else
+        {
+            AndroidMessage.Create("Achievement updated error: ", result.message);
+        }
+    }
+
+    private void OnAchievementLoaded(GooglePlayResult result)
+    {
+        GooglePlayManager.ActionAchievementsLoaded -= OnAchievementLoaded;
+        if(result.isSuccess)
+        {
+            GooglePlayManager.Instance.ShowAchievementsUI();
+            Debug.Log("acheievemtn loaded");
+        }
+        else
+        {
+            AndroidMessage.Create("Achievement loaded error: ", result.message);
+        }
+    }
+}
