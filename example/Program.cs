@@ -12,12 +12,12 @@ public static class Program
 {
 	const float FrameLength = 1 / 60f;
 
-	// The level scene's objects that the commands and the status line reach.
-	static Hand hand;
+	// The level scene's objects that the commands, the status line and the tests reach.
+	public static Hand hand;
 	static Collider2D handCollider, spiderCollider;
-	static LevelManager level;
+	public static LevelManager level;
 	static OrbitGizmo gizmo;
-	static Transform testObject;
+	public static Transform testObject;
 
 	public static void Main()
 	{
