@@ -16,7 +16,6 @@ public class GameTests : IDisposable
 
 	public GameTests()
 	{
-		PlayerPrefs.path = prefs;
 		GameManager.spiderHit = GameManager.spiderSquashed = false;
 		Console.SetOut(output);
 	}
@@ -232,30 +231,19 @@ public class GameTests : IDisposable
 		Assert.Equal(2, Count(played, "open URL: https://play.google.com/store/apps/"));
 	}
 
-	[Fact]
-	public void LeaderboardSubmitsTheLevelAndShowsOnceWhenSignedInElseSignsIn()
+	[Theory]
+	[InlineData("ShowLeaderboard", "score 3 submitted", 2, "leaderboards screen shown")]
+	[InlineData("ShowAchievements", "incremented by 3", 10, "achievements screen shown")]
+	public void PlayGamesScreensGetTheLevelAndShowOnceWhenSignedInElseSignIn(string button, string sent, int sends, string screen)
 	{
 		Start(1, "LevelNumber=3\n");
-		string played = Play("press LevelManager.ShowLeaderboard", "press LevelManager.ShowLeaderboard");
-		Assert.Equal(2, Count(played, "score 3 submitted"));
-		Assert.Equal(2, Count(played, "leaderboards screen shown"));
+		string played = Play("press LevelManager." + button, "press LevelManager." + button);
+		Assert.Equal(sends, Count(played, sent));
+		Assert.Equal(2, Count(played, screen));
 		GPGSManager.Instance.SignOut();
-		played = Play("press LevelManager.ShowLeaderboard");
+		played = Play("press LevelManager." + button);
 		Assert.Contains("signed in", played);
-		Assert.DoesNotContain("submitted", played);
-	}
-
-	[Fact]
-	public void AchievementsGainTheLevelAndShowOnceWhenSignedInElseSignsIn()
-	{
-		Start(1, "LevelNumber=2\n");
-		string played = Play("press LevelManager.ShowAchievements", "press LevelManager.ShowAchievements");
-		Assert.Equal(10, Count(played, "incremented by 2"));
-		Assert.Equal(2, Count(played, "achievements screen shown"));
-		GPGSManager.Instance.SignOut();
-		played = Play("press LevelManager.ShowAchievements");
-		Assert.Contains("signed in", played);
-		Assert.DoesNotContain("incremented", played);
+		Assert.DoesNotContain(sent, played);
 	}
 
 	[Fact]
