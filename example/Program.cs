@@ -158,7 +158,7 @@ public static class Program
 		for (int frame = 1; frame < frames; frame++)
 			Engine.Frame(FrameLength);
 		// A scene loaded at the end of a frame starts in the next one.
-		while (Engine.Frame(FrameLength) && !Engine.HasQuit)
+		while (Engine.Frame(FrameLength))
 		{
 		}
 		return Engine.HasQuit ? "quit: saved and closed" : Status();

@@ -309,6 +309,7 @@ namespace UnityEngine
 			Drop(gameObject);
 		}
 
+		// Every live object is disabled, without physics messages, and the run ends.
 		internal static void Quit()
 		{
 			contacts.Clear();
