@@ -65,6 +65,7 @@ public class GameTests : IDisposable
 	{
 		Start(1, "FxStatus=0\nLevelNumber=3\n");
 		GameManager first = GameManager.instance;
+		Assert.Contains("Play Games: signed in", output.ToString());
 		Assert.Equal(GameManager.game_States.gameStarted, GameManager.currentGameState);
 		Assert.Equal(-1, Screen.sleepTimeout);
 		Assert.Contains("muted yes", Play("press LevelManager.ReloadLevel"));
@@ -152,7 +153,9 @@ public class GameTests : IDisposable
 	public void LastSquashRaisesTheLevelAndPassingTheNextSpiderEndsTheGame()
 	{
 		Start(1);
+		SpriteRenderer squashed = Program.hand.spiderRenderer;
 		Play("tap", "enter", "tap");
+		Assert.False(squashed.enabled);
 		Assert.Equal(2, GameManager.levelNumber);
 		Assert.Equal("2", Program.level.spiderNumber.text);
 		Assert.Equal(GameManager.game_States.gameStarted, GameManager.currentGameState);
