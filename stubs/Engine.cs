@@ -84,8 +84,7 @@ namespace UnityEngine
 			if (Engine.building)
 				return;
 			if (value)
-				foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList())
-					Engine.Wake(behaviour);
+				Engine.Wake(this);
 			else
 				Engine.Disable(this);
 		}
@@ -285,6 +284,12 @@ namespace UnityEngine
 			Send(behaviour, "OnEnable");
 		}
 
+		internal static void Wake(GameObject gameObject)
+		{
+			foreach (MonoBehaviour behaviour in gameObject.components.OfType<MonoBehaviour>().ToList())
+				Wake(behaviour);
+		}
+
 		internal static void Disable(GameObject gameObject)
 		{
 			foreach (var (a, b) in contacts.ToList())
@@ -353,9 +358,8 @@ namespace UnityEngine
 			scenes[index]();
 			building = false;
 			foreach (GameObject gameObject in objects.Skip(first).ToList())
-				foreach (MonoBehaviour behaviour in gameObject.components.OfType<MonoBehaviour>().ToList())
-					if (gameObject.activeSelf)
-						Wake(behaviour);
+				if (gameObject.activeSelf)
+					Wake(gameObject);
 		}
 
 		static List<MonoBehaviour> Live()
