@@ -151,7 +151,7 @@ public static class Program
 				break;
 			case "quit":
 				Application.Quit();
-				return "quit: saved and closed";
+				break;
 			default:
 				return "unknown command: " + line;
 		}
@@ -168,8 +168,10 @@ public static class Program
 	static bool Press(string[] words)
 	{
 		string[] names = words.Length > 1 ? words[1].Split('.') : new string[0];
-		Component target = Engine.Components.FirstOrDefault(c => names.Length == 2 && c.GetType().Name == names[0]);
-		var method = target?.GetType().GetMethod(names[1]);
+		if (names.Length != 2)
+			return false;
+		Component target = Engine.Components.FirstOrDefault(c => c.GetType().Name == names[0]);
+		MethodInfo method = target?.GetType().GetMethod(names[1]);
 		if (method == null)
 			return false;
 		method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Select((p, i) => i + 2 < words.Length
