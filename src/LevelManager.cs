@@ -147,6 +147,8 @@ public class LevelManager : MonoBehaviour {
 		// ReadPixels must wait until the frame has finished rendering, or it may capture an
 		// incomplete screen.
 		yield return new WaitForEndOfFrame ();
+		if (shareTexture != null)
+			Destroy (shareTexture);
 		shareTexture = new Texture2D (Screen.width, Screen.height);
 		shareTexture.ReadPixels (new Rect (0, 0, Screen.width, Screen.height), 0, 0);
 		// Apply commits the pixels read into the texture before it is handed to the share intent.

@@ -18,7 +18,10 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj)
 		{
-			Engine.Remove((GameObject)obj);
+			if (obj is GameObject gameObject)
+				Engine.Remove(gameObject);
+			else
+				obj.destroyed = true;
 		}
 
 		public static void DontDestroyOnLoad(Object target)
