@@ -64,9 +64,9 @@ public class GPGSManager  {
 
     public void OnScoreSubmitted(GP_LeaderboardResult result)
     {
+        GooglePlayManager.ActionScoreSubmited -= OnScoreSubmitted;
         if(result.isSuccess)
         {
-            GooglePlayManager.ActionScoreSubmited -= OnScoreSubmitted;
             GooglePlayManager.ActionLeaderboardsLoaded += OnLeaderBoardsLoaded;
             GooglePlayManager.instance.LoadLeaderBoards();
             Debug.Log("Score submitted");
