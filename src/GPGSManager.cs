@@ -100,14 +100,21 @@ public class GPGSManager  {
         }
         else
         {
+            // Each opening adds to all five achievements only the levels reached since the last
+            // successful increment; with none new they are just shown.
+            int steps = GameManager.levelNumber - GameManager.achievementsLevel;
+            if (steps <= 0)
+            {
+                GooglePlayManager.ActionAchievementsLoaded += OnAchievementLoaded;
+                GooglePlayManager.Instance.LoadAchievements();
+                return;
+            }
             GooglePlayManager.ActionAchievementUpdated += OnAchievementsUpdated;
-            // Every opening adds the current level number to all five achievements, e.g. at level
-            // 5 each one gains 5 steps.
-            GooglePlayManager.Instance.IncrementAchievementById("YOUR_ACHIEVEMENT_ID_1", GameManager.levelNumber);
-            GooglePlayManager.Instance.IncrementAchievementById("YOUR_ACHIEVEMENT_ID_2", GameManager.levelNumber);
-            GooglePlayManager.Instance.IncrementAchievementById("YOUR_ACHIEVEMENT_ID_3", GameManager.levelNumber);
-            GooglePlayManager.Instance.IncrementAchievementById("YOUR_ACHIEVEMENT_ID_4", GameManager.levelNumber);
-            GooglePlayManager.Instance.IncrementAchievementById("YOUR_ACHIEVEMENT_ID_5", GameManager.levelNumber);
+            GooglePlayManager.Instance.IncrementAchievementById("YOUR_ACHIEVEMENT_ID_1", steps);
+            GooglePlayManager.Instance.IncrementAchievementById("YOUR_ACHIEVEMENT_ID_2", steps);
+            GooglePlayManager.Instance.IncrementAchievementById("YOUR_ACHIEVEMENT_ID_3", steps);
+            GooglePlayManager.Instance.IncrementAchievementById("YOUR_ACHIEVEMENT_ID_4", steps);
+            GooglePlayManager.Instance.IncrementAchievementById("YOUR_ACHIEVEMENT_ID_5", steps);
         }
     }
 
@@ -119,6 +126,7 @@ public class GPGSManager  {
 
         if (result.isSuccess)
         {
+            GameManager.achievementsLevel = GameManager.levelNumber;
             GooglePlayManager.ActionAchievementsLoaded += OnAchievementLoaded;
             GooglePlayManager.Instance.LoadAchievements();
             Debug.Log("Achievemetn updated");

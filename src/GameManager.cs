@@ -5,6 +5,7 @@ public class GameManager : MonoBehaviour {
     public static GameManager instance;             //static instance of the gameManager
     public static int levelNumber = 1;              //keeps tracks of the number of level played
     public static int spiderNumber = 1;             //indicates the number of spiders in a level
+    public static int achievementsLevel;            //the level last added to the achievements
     public static bool hasGameStarted;              //help determine if the game is already on play
     public static bool isFxOn = true;               //responsible for determining sound status
     public static bool spiderHit;                   //helps determine if the hand is colliding with the spider
@@ -50,12 +51,14 @@ public class GameManager : MonoBehaviour {
     {
         isFxOn = CryptoPlayerPrefsX.GetBool("FxStatus", true);
         levelNumber = CryptoPlayerPrefs.GetInt("LevelNumber", 1);
+        achievementsLevel = CryptoPlayerPrefs.GetInt("AchievementsLevel", 0);
     }
 
     void SaveData()
     {
         CryptoPlayerPrefsX.SetBool("FxStatus", isFxOn);
         CryptoPlayerPrefs.SetInt("LevelNumber", levelNumber);
+        CryptoPlayerPrefs.SetInt("AchievementsLevel", achievementsLevel);
         CryptoPlayerPrefs.Save();
     }
 

@@ -235,14 +235,16 @@ public class GameTests : IDisposable
 	}
 
 	[Theory]
-	[InlineData("ShowLeaderboard", "score 3 submitted", 2, "leaderboards screen shown")]
-	[InlineData("ShowAchievements", "incremented by 3", 10, "achievements screen shown")]
-	public void PlayGamesScreensGetTheLevelAndShowOnceWhenSignedInElseSignIn(string button, string sent, int sends, string screen)
+	[InlineData("ShowLeaderboard", "score 3 submitted", 2, "leaderboards screen shown", "score 4 submitted")]
+	[InlineData("ShowAchievements", "incremented by 3", 5, "achievements screen shown", "incremented by 1")]
+	public void PlayGamesScreensGetTheLevelAndShowOnceWhenSignedInElseSignIn(string button, string sent, int sends, string screen, string afterLevelUp)
 	{
 		Start(1, "LevelNumber=3\n");
 		string played = Play("press LevelManager." + button, "press LevelManager." + button);
 		Assert.Equal(sends, Count(played, sent));
 		Assert.Equal(2, Count(played, screen));
+		GameManager.IncreaseLevelCount();
+		Assert.Contains(afterLevelUp, Play("press LevelManager." + button));
 		GPGSManager.Instance.SignOut();
 		played = Play("press LevelManager." + button);
 		Assert.Contains("signed in", played);
