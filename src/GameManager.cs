@@ -25,7 +25,7 @@ public class GameManager : MonoBehaviour {
             DontDestroyOnLoad(gameObject);
             LoadData();
 #if UNITY_ANDROID
-            Screen.sleepTimeout = -1;
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
 #elif UNITY_IOS
             Screen.sleepTimeout = SleepTimeout.NeverSleep; 
 #endif

@@ -130,6 +130,11 @@ namespace UnityEngine
 		public static int sleepTimeout = -2;
 	}
 
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+	}
+
 	public static class Handheld
 	{
 		public static void Vibrate()
