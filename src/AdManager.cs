@@ -10,7 +10,7 @@ public class AdManager : MonoBehaviour {
 
 	public static AdManager instance;
 
-	private GoogleMobileAdBanner banner1;
+	private GoogleMobileAdBanner banner;
 	[SerializeField]
 	private string admobBannerId = "YOUR_ADMOB_BANNER_ID";
 
@@ -34,8 +34,8 @@ public class AdManager : MonoBehaviour {
 
 	void Start()
 	{
-		banner1 = AndroidAdMobController.instance.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.SMART_BANNER);
-		banner1.ShowOnLoad = true;
+		banner = AndroidAdMobController.instance.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.SMART_BANNER);
+		banner.ShowOnLoad = true;
 	}
 
 	private void InitialiseAds()
@@ -45,22 +45,22 @@ public class AdManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// banner1 is created in Start, so this must not be called before then; before the banner loads
+	/// banner is created in Start, so this must not be called before then; before the banner loads
 	/// the call does nothing.
 	/// </summary>
 	public void ShowAdmobBanner()
 	{
-		if(banner1.IsLoaded)
+		if(banner.IsLoaded)
 		{
-			banner1.Show();
+			banner.Show();
 		}
 	}
 
 	public void HideAdmobBanner()
 	{
-		if (banner1.IsLoaded)
+		if (banner.IsLoaded)
 		{
-			banner1.Hide();
+			banner.Hide();
 		}
 	}
 
