@@ -32,14 +32,14 @@ public class Spider : MonoBehaviour {
 		// spider lands on either side of the hand. Index 0 or 1 chooses a side with equal odds.
 		leftRandAngle = Random.Range (45, 135);
 		rightRandAngle = Random.Range (-45, -135);
-		float[] angle = {leftRandAngle, rightRandAngle};
-		selectedAngle = angle[Random.Range(0, 2)];
+		float[] angles = {leftRandAngle, rightRandAngle};
+		selectedAngle = angles[Random.Range(0, 2)];
 		// With the hand due right (0 rad), 90° and radius 2.3, the spider sits 2.3 straight above
 		// the pumpkin.
 		float theta = handAngle + (selectedAngle * Mathf.Deg2Rad);
-		float cosTheta = radius * Mathf.Cos(theta) + pumpkinTransform.position.x;
-		float sinTheta = radius * Mathf.Sin(theta) + pumpkinTransform.position.y;
-		transform.position = new Vector2(cosTheta, sinTheta);
+		float x = radius * Mathf.Cos(theta) + pumpkinTransform.position.x;
+		float y = radius * Mathf.Sin(theta) + pumpkinTransform.position.y;
+		transform.position = new Vector2(x, y);
 	}
 
 	public void ReverseRandomPosition(){
@@ -51,17 +51,17 @@ public class Spider : MonoBehaviour {
 			rightRandAngle = Random.Range (-45, -135);
 			selectedAngle = rightRandAngle;
 			float theta = handAngle + (rightRandAngle * Mathf.Deg2Rad);
-			float cosTheta = radius * Mathf.Cos(theta) + pumpkinTransform.position.x;
-			float sinTheta = radius * Mathf.Sin(theta) + pumpkinTransform.position.y;
-			transform.position = new Vector2(cosTheta, sinTheta);
+			float x = radius * Mathf.Cos(theta) + pumpkinTransform.position.x;
+			float y = radius * Mathf.Sin(theta) + pumpkinTransform.position.y;
+			transform.position = new Vector2(x, y);
 		}else{
 			handAngle = Mathf.Atan2(handTransform.position.y - pumpkinTransform.position.y, handTransform.position.x - pumpkinTransform.position.x );
 			leftRandAngle = Random.Range (45, 135);
 			selectedAngle = leftRandAngle;
 			float theta = handAngle + (leftRandAngle * Mathf.Deg2Rad);
-			float cosTheta = radius * Mathf.Cos(theta) + pumpkinTransform.position.x;
-			float sinTheta = radius * Mathf.Sin(theta) + pumpkinTransform.position.y;
-			transform.position = new Vector2(cosTheta, sinTheta);
+			float x = radius * Mathf.Cos(theta) + pumpkinTransform.position.x;
+			float y = radius * Mathf.Sin(theta) + pumpkinTransform.position.y;
+			transform.position = new Vector2(x, y);
 		}
 	}
 
