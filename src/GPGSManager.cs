@@ -55,8 +55,8 @@ public class GPGSManager  {
         }
         else
         {
-            // The chain runs submit the level number as a score, then load the leaderboards, then
-            // show the UI. Each step subscribes before its call.
+            // The chain submits the level number as a score, then loads the leaderboards, then
+            // shows the UI. Each step subscribes before its call.
             GooglePlayManager.ActionScoreSubmited += OnScoreSubmitted;
             GooglePlayManager.instance.SubmitScoreById("YOUR_LEADERBOARD_ID", GameManager.levelNumber);
         }
